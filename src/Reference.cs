@@ -1,11 +1,7 @@
-using Microsoft.VisualBasic;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
-using System.Windows.Forms;
 using System.Xml;
-using static Microsoft.VisualBasic.Conversion;
-using static Microsoft.VisualBasic.Strings;
 using System.Web.Services;
 
 namespace DemoVB.MediaWeb {
